@@ -11,5 +11,6 @@ public enum States {
 	jump,
 	grabbed,
 	dead,
+	none,
 	numStates
 };
