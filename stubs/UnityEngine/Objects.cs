@@ -53,6 +53,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() where T : Component => components.OfType<T>().FirstOrDefault();
 
+        public T[] GetComponents<T>() where T : Component => components.OfType<T>().ToArray();
+
         public T AddComponent<T>() where T : Component, new() => (T)Add(new T());
 
         Component Add(Component c)
