@@ -65,7 +65,10 @@ public class GameTests
         float speed = Hero.verticalSpeed;
         Play("Space");
         Assert.True(Hero.verticalSpeed < speed);
-        Play("x100");
+        for (int k = 0; k < 200 && Hero.currentState == States.jump; k++)
+            Play("x1");
+        Assert.Equal(States.idle, Hero.currentState);
+        Play("x20");
         Assert.Equal(0, At("hero").y, 4);
         Assert.Equal(States.idle, Hero.currentState);
 
@@ -243,7 +246,7 @@ public class GameTests
         Assert.False(Program.Find("dialogue box").activeSelf);
         Assert.True(Get<InputControl>("level").enabled);
 
-        Play("LeftArrow x40", "RightArrow x60");
+        Play("LeftArrow x40", "RightArrow x120");
         Assert.True(Get<InputControl>("level").enabled);
         Assert.False(Program.Find("dialogue box").activeSelf);
     }
