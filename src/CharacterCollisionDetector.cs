@@ -156,8 +156,9 @@ public class CharacterCollisionDetector : MonoBehaviour
             float checkPosition = myTransform.position.y + characterHeight / 100 * grabVerticalPercentage;
             if (checkPosition >= colliderPosition.y - colliderBoundsSize.y / 2 && checkPosition <= colliderPosition.y - colliderBoundsSize.y / 2 + colliderBoundsSize.y / 100 * 20)
             {
-                lastHandle = collider;
                 characterMovement.StartGrabbed(grabDirection);
+                if (characterMovement.currentState == States.grabbed)
+                    lastHandle = collider;
             }
            
         }

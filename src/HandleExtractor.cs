@@ -55,9 +55,8 @@ public class HandleExtractor : MonoBehaviour
 
             Vector3 position2 = myTransform.position;
             
-            // Stops only once the position reaches maxPosition. For a left-side handle that is the
-            // start point, so this check is true right away.
-            if (position2.x == maxPosition)
+            // Stops once the position reaches the far end: maxPosition on the right, minPosition on the left.
+            if (position2.x == (rightSide ? maxPosition : minPosition))
                 { isExtracting = false; enabled = false; }
         }
         else if (isPullingBack)
@@ -74,9 +73,8 @@ public class HandleExtractor : MonoBehaviour
                 myTransform.position = position;
             }
 
-            // The pull-back stop check uses minPosition, which is the resting point only when
-            // rightSide is true.
-            if (myTransform.position.x == minPosition)
+            // Stops back at the resting point: minPosition on the right, maxPosition on the left.
+            if (myTransform.position.x == (rightSide ? minPosition : maxPosition))
             { isPullingBack = false; enabled = false; }
         }
     }

@@ -112,10 +112,10 @@ public class LineToMesh : MonoBehaviour {
 		int i = index / spritePerRow;
 		int j = index % spritePerRow;
 		
-		position[0] = new Vector2(j * vInterval, 1.0f - (i + 1)*uInterval);
-		position[1] = new Vector2((j + 1) * vInterval, 1.0f - (i + 1)*uInterval);
-		position[2] = new Vector2(j * vInterval, 1.0f - i*uInterval);
-		position[3] = new Vector2((j + 1) * vInterval, 1.0f - i*uInterval);
+		position[0] = new Vector2(j * uInterval, 1.0f - (i + 1)*vInterval);
+		position[1] = new Vector2((j + 1) * uInterval, 1.0f - (i + 1)*vInterval);
+		position[2] = new Vector2(j * uInterval, 1.0f - i*vInterval);
+		position[3] = new Vector2((j + 1) * uInterval, 1.0f - i*vInterval);
 
 		return position;
 	}
@@ -131,6 +131,6 @@ public class LineToMesh : MonoBehaviour {
 		if(c=='.') return 53;
 		if(c=='?') return 54;
 		if(c=='!') return 55;
-		return -1;
+		return numberOfSprites+1;
 	}
 }

@@ -89,7 +89,7 @@ public class Switcher : MonoBehaviour {
 			angle += 360;
 		}
 
-		int selected_ability = (int)(angle / (360 / abilities.Count));
+		int selected_ability = (int)(angle / (360 / abilities.Count)) % abilities.Count;
 		last = abilities [selected_ability] as GameObject;
 		lastFilter = last.GetComponent<MeshFilter> ();
 		lastIndex = selected_ability;
@@ -119,10 +119,10 @@ public class Switcher : MonoBehaviour {
 		int i = index / spritePerRow;
 		int j = index % spritePerRow;
 
-		position[0] = new Vector2(j * vInterval, 1.0f - (i + 1)*uInterval);
-		position[2] = new Vector2((j + 1) * vInterval, 1.0f - (i + 1)*uInterval);
-		position[3] = new Vector2(j * vInterval, 1.0f - i*uInterval);
-		position[1] = new Vector2((j + 1) * vInterval, 1.0f - i*uInterval);
+		position[0] = new Vector2(j * uInterval, 1.0f - (i + 1)*vInterval);
+		position[2] = new Vector2((j + 1) * uInterval, 1.0f - (i + 1)*vInterval);
+		position[3] = new Vector2(j * uInterval, 1.0f - i*vInterval);
+		position[1] = new Vector2((j + 1) * uInterval, 1.0f - i*vInterval);
 
 		return position;
 	}

@@ -30,12 +30,12 @@ public class TunnelRiser : MonoBehaviour {
 	/// jumping.
 	/// </summary>
 	public void Rise() {
-		timeCollector = Mathf.Max(0, timeToRise - timeCollector);
+		if(!rising) timeCollector = Mathf.Max(0, timeToRise - timeCollector);
 		rising = true;
 	}
 
 	public void Descend() {
-		timeCollector = Mathf.Max(0, timeToRise - timeCollector);
+		if(rising) timeCollector = Mathf.Max(0, timeToRise - timeCollector);
 		rising = false;
 	}
 }

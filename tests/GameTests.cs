@@ -103,6 +103,11 @@ public class GameTests
         Assert.Equal(7.3f, At("handle").x, 3);
         Play("P", "x40");
         Assert.Equal(6.3f, At("handle").x, 3);
+
+        // Turned away when he reaches the handle, he still grabs it once he turns to face it.
+        Main01(5.6f);
+        Play("LeftArrow", "Space", "x6", "RightArrow x2");
+        Assert.Equal(States.grabbed, Hero.currentState);
     }
 
     [Fact]
@@ -130,7 +135,10 @@ public class GameTests
         Play("LeftShift");
         Assert.True(Program.Find("wheel").activeSelf);
         Assert.Equal(0.2f, Time.timeScale);
-        Play("LeftShift RightArrow x5", "RightArrow");
+        Play("LeftShift RightArrow x5");
+        // Slot 2 shows the highlighted icon 10 of a sheet 8 icons wide and 2 high.
+        Assert.Equal(new Vector2(0.25f, 0), Program.Find("wheel").transform.GetChild(2).GetComponent<MeshFilter>().mesh.uv[0]);
+        Play("RightArrow");
         Assert.Equal(MindStates.BURRONE, mind.currentState);
         Assert.False(Program.Find("wheel").activeSelf);
         Assert.Equal(1, Time.timeScale);
@@ -177,7 +185,15 @@ public class GameTests
         Assert.Equal("Dead", Program.Find("ghost touch").tag);
         Assert.Equal("Mostro_spaventa", Get<Animation>("ghost").playing);
 
+        // Sent the way it already went, the tunnel stays where it is.
+        var tunnel = Get<TunnelRiser>("tunnel");
+        tunnel.Descend();
+        Play("x1");
+        Assert.Equal(0, At("tunnel").y);
         Pick("DownArrow LeftArrow");
+        Assert.Equal(2, At("tunnel").y);
+        tunnel.Rise();
+        Play("x1");
         Assert.Equal(2, At("tunnel").y);
         Pick("");
         Assert.Equal(0, At("tunnel").y);
@@ -256,7 +272,11 @@ public class GameTests
     {
         Program.Start("story");
         Assert.True(Program.Find("dialogue box").activeSelf);
-        Play("x150", "Space", "x100");
+        // On a sheet twice as wide as high, the first letter, E, is the fifth of the top row.
+        Get<LineToMesh>("line 1").textureSize = new Vector2(512, 256);
+        Play("x150");
+        Assert.Equal(new Vector2(0.25f, 0.875f), Get<MeshFilter>("line 1").sharedMesh.uv[0]);
+        Play("Space", "x100");
         Assert.Equal("story", Application.loadedLevelName);
         Play("Space");
         Assert.Equal("menu", Application.loadedLevelName);
