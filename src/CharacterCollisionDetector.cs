@@ -142,7 +142,6 @@ public class CharacterCollisionDetector : MonoBehaviour
             Vector3 colliderBoundsSize = collider.bounds.size;
             Vector3 colliderPosition = collider.transform.position;
 
-            bool found = false;
             Direction grabDirection = Direction.none;
 
             if (colliderPosition.x > myTransform.position.x)

@@ -53,10 +53,8 @@ public class HandleExtractor : MonoBehaviour
                 myTransform.position = position;
             }
 
-            Vector3 position2 = myTransform.position;
-            
             // Stops once the position reaches the far end: maxPosition on the right, minPosition on the left.
-            if (position2.x == (rightSide ? maxPosition : minPosition))
+            if (myTransform.position.x == (rightSide ? maxPosition : minPosition))
                 { isExtracting = false; enabled = false; }
         }
         else if (isPullingBack)

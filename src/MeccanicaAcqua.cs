@@ -17,7 +17,7 @@ public class MeccanicaAcqua : MonoBehaviour {
 		ponte.transform.position = new Vector3 (transform.position.x-0.65f, transform.position.y+0.35f, transform.position.z);
 		ponte.transform.parent = transform;
 
-		positionPonte = new Vector3 (ponte.transform.position.x, ponte.transform.position.y, ponte.transform.position.z);
+		positionPonte = ponte.transform.position;
 		colorPonte = ponte.renderer.material.color;
 	}
 
@@ -27,10 +27,8 @@ public class MeccanicaAcqua : MonoBehaviour {
 	/// </summary>
 	void Update() {
 		if (ponte_enabled) {
-			Color attivoColorPonte = new Vector4 (colorPonte.r, colorPonte.g, colorPonte.b, colorPonte.a);
-			ponte.renderer.material.color = Color.Lerp (ponte.renderer.material.color, attivoColorPonte, changeTime * Time.deltaTime);
-			Vector3 attivoPositionPonte = new Vector3 (positionPonte.x, positionPonte.y, positionPonte.z);
-			ponte.transform.position = Vector3.Lerp (ponte.transform.position, attivoPositionPonte, changeTime * Time.deltaTime);
+			ponte.renderer.material.color = Color.Lerp (ponte.renderer.material.color, colorPonte, changeTime * Time.deltaTime);
+			ponte.transform.position = Vector3.Lerp (ponte.transform.position, positionPonte, changeTime * Time.deltaTime);
 			ponte.collider.enabled = true;
 		}
 		else {

@@ -11,13 +11,12 @@ public class MeccanicaOstacolo : MonoBehaviour {
 	/// </summary>
 	void Start () {
 		transformChild = transform.FindChild("pali");
-		positionChild = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		positionChild = transform.position;
 	}
 	
 	void Update () {
 		if (closed) {
-			Vector3 attivoPositionChild = new Vector3 (positionChild.x, positionChild.y, positionChild.z);
-			transformChild.position = Vector3.Lerp (transformChild.position, attivoPositionChild, changeTime * Time.deltaTime);
+			transformChild.position = Vector3.Lerp (transformChild.position, positionChild, changeTime * Time.deltaTime);
 
 		} else {
 			// Opening lowers the child 2.48 units, eased each frame.

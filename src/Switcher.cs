@@ -7,9 +7,7 @@ public class Switcher : MonoBehaviour {
 	public int num_ability = 10;
 	float distance = 1.2f;
 	float h = 0;
-	float h2 = 0;
 	float v = 0;
-	float v2 = 0;
 	
 	public int numberOfSprites;
 	public Vector2 textureSize;
