@@ -26,32 +26,32 @@ public class LevelChanger : MonoBehaviour, LevelInterface {
 
 		Transform t = transform;
 		for (int i = 0; i < t.childCount; i++) {
-			GameObject temp = t.GetChild(i).gameObject;
+			GameObject child = t.GetChild(i).gameObject;
 			// A child with a tag not listed here is left out of every ability.
-			switch (temp.tag) {
+			switch (child.tag) {
 			case "Burrone":
-				burroni.Add(temp);
+				burroni.Add(child);
 				break;
 			case "Tunnel":
-				tunnel.Add (temp);
+				tunnel.Add (child);
 				break;
 			case "Handle":
-				aggrappa.Add (temp);
+				aggrappa.Add (child);
 				break;
 			case "Jelly":
-				acque.Add (temp);
+				acque.Add (child);
 				break;
 			case "Obstacle" :
-				ostacoli.Add (temp);
+				ostacoli.Add (child);
 				break;
 			case "Enemy" :
-				animali.Add (temp);
+				animali.Add (child);
 				break;
 			case "Light" :
-				bui.Add (temp);
+				bui.Add (child);
 				break;
 			case "Trap" :
-				trappole.Add (temp);
+				trappole.Add (child);
 				break;
 			}
 		}

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class ReturnToLastCheckpoint : MonoBehaviour
 {
-    CheckpointSaver cs;
+    CheckpointSaver checkpointSaver;
     bool returnToLast;
     Vector3 puntoDiPartenza;
     Vector3 puntoDiArrivo;
@@ -17,7 +17,7 @@ public class ReturnToLastCheckpoint : MonoBehaviour
 
     void Awake()
     {
-        cs = GetComponent<CheckpointSaver>();
+        checkpointSaver = GetComponent<CheckpointSaver>();
         returnToLast = false;
     }
 
@@ -53,7 +53,7 @@ public class ReturnToLastCheckpoint : MonoBehaviour
         // The start point is taken at the moment of death, so the glide begins from wherever the
         // hero touched the hazard.
         puntoDiPartenza = transform.position;
-        puntoDiArrivo = cs.GetLastCheckpointPosition();
+        puntoDiArrivo = checkpointSaver.GetLastCheckpointPosition();
         returnToLast = true;
         timeCollector = 0;
 

@@ -78,9 +78,9 @@ public class Switcher : MonoBehaviour {
 		// While time is slowed, raw axes are used so input is not smoothed over the slowed frames.
 		h = (Time.timeScale != 1.0f) ? Input.GetAxisRaw("Horizontal") : Input.GetAxis("Horizontal");
 		v = (Time.timeScale != 1.0f) ? Input.GetAxisRaw("Vertical") : Input.GetAxis("Vertical");
-		Vector3 temp = new Vector3(h, 0, -v);
+		Vector3 stickDirection = new Vector3(h, 0, -v);
 		// The stick angle is turned into 0 to 360 degrees, with left-side input folded past 180.
-		float angle = Vector3.Angle(transform.up, temp);
+		float angle = Vector3.Angle(transform.up, stickDirection);
 		if (h < 0)
 			angle *= -1;
 		if (angle < 0) {
