@@ -14,11 +14,11 @@ public class BaseStateMachine : MonoBehaviour
 
     public void Initialize()
     {
-        // Five slots, one per state index; ChangeState turns away any index outside them.
-        exitArray = new State[5];
-        enterArray = new State[5];
-        updateArray = new State[5];
-        fixedUpdateArray = new State[5];
+        // One slot per state index; ChangeState turns away any index outside them.
+        exitArray = new State[(int)States.numStates];
+        enterArray = new State[(int)States.numStates];
+        updateArray = new State[(int)States.numStates];
+        fixedUpdateArray = new State[(int)States.numStates];
         currentState = States.idle;
 		// none is kept out of lastState so the first FixedUpdate runs idle's enter callback.
 		resumeByJump = lastState = lastActiveState = States.none;

@@ -3,7 +3,7 @@ using UnityEngine;
 internal delegate void State();
 
 /// <summary>
-/// numStates must stay last as the count of states.
+/// numStates must follow the last state as their count; none lies past it and has no slot.
 /// </summary>
 public enum States {
 	idle = 0,
@@ -11,6 +11,6 @@ public enum States {
 	jump,
 	grabbed,
 	dead,
-	none,
-	numStates
+	numStates,
+	none
 };
