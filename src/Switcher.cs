@@ -102,8 +102,8 @@ public class Switcher : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Indices above numberOfSprites give null. Corners 1 and 2 are swapped compared with
-	/// LineToMesh to suit this mesh.
+	/// Indices above numberOfSprites give null. LineToMesh's corners 1, 2 and 3 go to slots 2, 3
+	/// and 1 here, to suit this mesh.
 	/// </summary>
 	Vector2[] Represent(int index) {
 		if(index > numberOfSprites)
